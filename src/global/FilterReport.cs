@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Renci.SshNet;
+using System.Windows;
+using System.ComponentModel;
+
+namespace global
+{
+    /// <summary>
+    /// A saved report filter with its query text. Name, Query and Items notify on change. Id and
+    /// KindOfFilter do not, so views bound to them do not refresh on edits.
+    /// </summary>
+    public class FilterReport : INotifyPropertyChanged
+    {
+        private void RaisePropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        private string name;
+        public string Name
+        {
+            get { return name; }
+            set { 
+                name = value;
+            RaisePropertyChanged("Name");
+            }
+        }
+        private int id;
+        public int Id
+        {
+            get { return id; }
+            set { id = value; }
+        }
+        private string query;
+        public string Query {
+            get { return query; }
+            set { query = value;
+            RaisePropertyChanged("Query");
+            }
+        }
+        private int kindOfFilter;
+        public int KindOfFilter
+        {
+            get { return kindOfFilter; }
+            set { kindOfFilter = value; }
+        }
+
+        /// <summary>
+        /// The static field means all FilterReport instances share one dictionary. Setting Items on
+        /// any instance changes it for all, but only that instance raises PropertyChanged.
+        /// </summary>
+        private static Dictionary<string, object> items;
+        public Dictionary<string, object> Items 
+        {
+            get { return items; }
+            set { 
+                items = value;
+            RaisePropertyChanged("Items"); }
+        }
+        /// <summary>
+        /// Builds one filter per row from the Name, Id, Query and kindOfFilter columns. Id and
+        /// kindOfFilter must parse as integers, or the whole load throws. Items is not touched, so
+        /// loading keeps the shared dictionary.
+        /// </summary>
+        public static List<FilterReport> ConvertFromTblToFilterReport(DataTable dt)
+        {
+            List<FilterReport> Return = new List<FilterReport>();
+            foreach (var i in dt.Rows)
+            {
+                Return.Add(new FilterReport());
+                Return.Last().Name = ((DataRow)i)["Name"].ToString();
+                Return.Last().Id = int.Parse(((DataRow)i)["Id"].ToString());
+                Return.Last().Query = ((DataRow)i)["Query"].ToString();
+                // Sets the field directly. The setter would not notify anyway.
+                Return.Last().kindOfFilter = int.Parse(((DataRow)i)["kindOfFilter"].ToString());
+            }
+            return Return;
+        }
+        #region INotifyPropertyChanged
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+    }
+}
