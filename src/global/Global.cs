@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using WpfApplication3.@global;
-using WpfApplication3.Items;
 using Renci.SshNet;
 using System.IO;
 using System.Reflection;
@@ -76,7 +75,7 @@ namespace global
             {
                 if (!File.Exists(folderPYath + "\\db.mdb"))
                 {
-                    File.Copy(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\db.mdb", folderPYath + "\\db.mdb", true);
+                    File.Copy(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "db.mdb"), folderPYath + "\\db.mdb", true);
                 }
 
                 df = new DatabaseFunctions(folderPYath + "\\db.mdb");
@@ -162,7 +161,7 @@ namespace global
             // Create folder if not exist
             var di = Directory.CreateDirectory(folderPYath);
             di.Attributes = FileAttributes.Hidden | FileAttributes.Directory;
-            File.Copy(appPath + "\\db.mdb", folderPYath + "\\db.mdb", true);
+            File.Copy(Path.Combine(appPath, "db.mdb"), folderPYath + "\\db.mdb", true);
         }
 
         // on first time create all tables needs
@@ -171,11 +170,11 @@ namespace global
             string appPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             if (datebaseName == "timeclock")
             {
-                appPath += "\\Items\\CreateTableTimeClock.txt";
+                appPath = Path.Combine(appPath, "Items", "CreateTableTimeClock.txt");
             }
             else
             {
-                appPath += "\\Items\\CreateTablesAsterisk.txt";
+                appPath = Path.Combine(appPath, "Items", "CreateTablesAsterisk.txt");
             }
             using (StreamReader reader = new StreamReader(appPath))
             {
@@ -380,7 +379,7 @@ namespace global
                     scp.Connect(port);
                     if (!Directory.Exists(path))
                         Directory.CreateDirectory(path);
-                    scp.Get("/var/spool/asterisk/monitor/" + dateFormat + "/" + filename, path + "\\" + filename.Replace(".WAV", ".wav").Replace("*", ""));
+                    scp.Get("/var/spool/asterisk/monitor/" + dateFormat + "/" + filename, Path.Combine(path, filename.Replace(".WAV", ".wav").Replace("*", "")));
                     scp.Close();
                 }
                 return true;

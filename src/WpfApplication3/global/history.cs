@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using WpfApplication3.@global;
-using WpfApplication3.Items;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Data;

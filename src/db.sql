@@ -1,0 +1,10 @@
+CREATE TABLE SetupDitales (ID INTEGER PRIMARY KEY, IP TEXT, SecurtyCode TEXT, Version TEXT);
+INSERT INTO SetupDitales (ID, IP, SecurtyCode, Version) VALUES (1, '', 'm+K7TN1k+ag=', '');
+CREATE TABLE ports (amy TEXT, https TEXT, mySql TEXT, ssh TEXT, smtp TEXT);
+INSERT INTO ports (amy, https, mySql, ssh, smtp) VALUES ('5038', '443', '3306', '22', '25');
+CREATE TABLE passwords (amy TEXT, https TEXT, mySql TEXT, ssh TEXT);
+INSERT INTO passwords (amy, https, mySql, ssh) VALUES ('m+K7TN1k+ag=', 'm+K7TN1k+ag=', 'm+K7TN1k+ag=', 'm+K7TN1k+ag=');
+CREATE TABLE users (amy TEXT, https TEXT, mySql TEXT, ssh TEXT);
+INSERT INTO users (amy, https, mySql, ssh) VALUES ('admin', 'admin', 'root', 'root');
+CREATE TABLE Privlage ([user] TEXT, pass TEXT, Chekd BIT);
+INSERT INTO Privlage ([user], pass, Chekd) VALUES ('', '', 0);
