@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using global;
+using MySql.Data.MySqlClient;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Points the program's AppData at a fresh folder and connects it to the exchange's stand-in that
+/// stubs/pbx/start.sh runs on this machine.
+/// </summary>
+static class Pbx
+{
+    public const string MySqlUser = "pbx", MySqlPassword = "pbx-mysql", SshUser = "pbx", SshPassword = "pbx-ssh";
+
+    public static void FreshAppData()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "appdata-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+    }
+
+    /// <summary>Saves the exchange's address and logins through the program's own calls.</summary>
+    public static void SaveExchangeSettings(string sshPort = "2222")
+    {
+        Global.setupDetails.Ip = "127.0.0.1";
+        Global.curentPorts.MySql = "3306";
+        Global.curentPorts.Ssh = sshPort;
+        Global.curentUsers.MySql = MySqlUser;
+        Global.curentUsers.Ssh = SshUser;
+        Global.curentPaswords.MySql = MySqlPassword;
+        Global.curentPaswords.Ssh = SshPassword;
+        Global.df.UpdatesSetupDitales(Global.setupDetails);
+        Global.df.updatePorts(Global.curentPorts);
+        Global.df.updateUsers(Global.curentUsers);
+        Global.df.updatePaswords(Global.curentPaswords);
+    }
+
+    static bool prepared;
+
+    /// <summary>
+    /// A fresh settings file that points at the exchange; the first call of a run takes the
+    /// version-change path, which prepares the exchange's databases.
+    /// </summary>
+    public static void Connect()
+    {
+        FreshAppData();
+        Global.setConnection("1");
+        SaveExchangeSettings();
+        if (!prepared)
+        {
+            Global.setConnection("2");
+            prepared = true;
+        }
+    }
+
+    /// <summary>Runs parameterised SQL as the exchange itself would write its rows.</summary>
+    public static void Exec(string sql, params object[] values)
+    {
+        using (var connection = new MySqlConnection("SERVER=127.0.0.1;PORT=3306;UID=" + MySqlUser + ";PASSWORD=" + MySqlPassword))
+        using (var command = new MySqlCommand(sql, connection))
+        {
+            for (int i = 0; i < values.Length; i++)
+                command.Parameters.AddWithValue("@" + i, values[i]);
+            connection.Open();
+            command.ExecuteNonQuery();
+        }
+    }
+}
