@@ -36,22 +36,16 @@ static class Pbx
         Global.df.updatePaswords(Global.curentPaswords);
     }
 
-    static bool prepared;
-
     /// <summary>
-    /// A fresh settings file that points at the exchange; the first call of a run takes the
-    /// version-change path, which prepares the exchange's databases.
+    /// A fresh settings file that points at the exchange, then a new version: the path that
+    /// prepares the exchange's databases.
     /// </summary>
     public static void Connect()
     {
         FreshAppData();
         Global.setConnection("1");
         SaveExchangeSettings();
-        if (!prepared)
-        {
-            Global.setConnection("2");
-            prepared = true;
-        }
+        Global.setConnection("2");
     }
 
     /// <summary>Runs parameterised SQL as the exchange itself would write its rows.</summary>
