@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using global;
+using WpfApplication3.global;
 using MySql.Data.MySqlClient;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -46,6 +48,19 @@ static class Pbx
         Global.setConnection("1");
         SaveExchangeSettings();
         Global.setConnection("2");
+    }
+
+    /// <summary>
+    /// Connects, then logs in as an app user of the given extension: the current privilege, with
+    /// the reference data loaded.
+    /// </summary>
+    public static void LogIn(string user, string extension, string visualPage = "")
+    {
+        Connect();
+        Exec("DELETE FROM asterisk.quadetro_Privilege WHERE user = @0", user);
+        Global.df.insertPrivilege(new Privilege { User = user, Pass = "pw", Exten_fop2 = extension, PhysicalExt = extension, Visual_Page = visualPage, Mail = user + "@example.com" });
+        Global.getData();
+        Global.currentPrivilege = Global.privileges.Single(x => x.User == user);
     }
 
     /// <summary>Runs parameterised SQL as the exchange itself would write its rows.</summary>

@@ -469,7 +469,7 @@ namespace WpfApplication3.global
        public bool UpdatePhoneRecord(PhoneRecord PhonRecord)
        {
 
-           return true;
+           return EditPhoneBook(PhonRecord);
        }
        
       public void InsertHistorys(history history)
@@ -768,7 +768,7 @@ namespace WpfApplication3.global
        public void InsertCampnyGlobal(CampnyDitalesGlobal campnyDitales)
        {
            string sql;
-           sql = "insert into quadetro_campny_details( NameCampny,WhachAfterMe,UsrFSwichBoard,PassFSwichBoard,NumOpenDoor,NumExtOpenDoor,NumSecon,neadUserPas,smtpUsername,smtpServer,smtpPassword) values( '" + EscapeMySql(campnyDitales.NameCampny) + "','" + EscapeMySql(campnyDitales.WhachAfterMe) + "','" + EscapeMySql(campnyDitales.NumOpenDoor) + "','" + EscapeMySql(campnyDitales.NumExtOpenDoor) + "'," + campnyDitales.NumSecon +","+ (campnyDitales.NeadUserPas ? 1:0)+",' "+EscapeMySql(campnyDitales.SmtpUsername)+"',' "+EscapeMySql(campnyDitales.SmtpServer)+"',' "+EscapeMySql(campnyDitales.SmtpPassword)+"')";
+           sql = "insert into quadetro_campny_details( NameCampny,WhachAfterMe,NumOpenDoor,NumExtOpenDoor,limit_Num_Price_minute,neadUserPas,smtpUsername,smtpServer,smtpPassword) values( '" + EscapeMySql(campnyDitales.NameCampny) + "','" + EscapeMySql(campnyDitales.WhachAfterMe) + "','" + EscapeMySql(campnyDitales.NumOpenDoor) + "','" + EscapeMySql(campnyDitales.NumExtOpenDoor) + "'," + campnyDitales.NumSecon +","+ (campnyDitales.NeadUserPas ? 1:0)+",'"+EscapeMySql(campnyDitales.SmtpUsername)+"','"+EscapeMySql(campnyDitales.SmtpServer)+"','"+EscapeMySql(campnyDitales.SmtpPassword)+"')";
 
            db.UpdateAndDeleteAndInsertToMySql(sql, "asterisk");
        }

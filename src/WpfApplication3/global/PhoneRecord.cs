@@ -129,7 +129,7 @@ namespace WpfApplication3.global
                     ansur.Last().Owner = row["Owner"].ToString();
                     // Only the exact value "no" maps to the public label; any other value,
                     // including empty, maps to the private label.
-                    ansur.Last().Private = row["private"].ToString() == "no" ? "ציבורי" : "פרטי";
+                    ansur.Last().Private = row["private"].ToString() == "no" ? "כללי" : "פרטי";
                     ansur.Last().mail = row["mail"].ToString();
                 }
                 return ansur;
