@@ -75,4 +75,11 @@ static class Pbx
             command.ExecuteNonQuery();
         }
     }
+
+    /// <summary>One leg of a call, as the exchange writes it into asteriskcdrdb.cdr.</summary>
+    public static void Cdr(DateTime calldate, string linkedid, string src, string dst, string lastapp, int duration, int billsec, string disposition, string dcontext = "from-internal", string did = "", string outbound = "", string cnam = "", string recording = "")
+    {
+        Exec("INSERT INTO asteriskcdrdb.cdr (calldate, linkedid, src, cnum, dst, lastapp, duration, billsec, disposition, dcontext, did, outbound_cnum, cnam, recordingfile, dstchannel) VALUES (@0, @1, @2, @2, @3, @4, @5, @6, @7, @8, @9, @10, @11, @12, 'SIP/1')",
+            calldate, linkedid, src, dst, lastapp, duration, billsec, disposition, dcontext, did, outbound, cnam, recording);
+    }
 }

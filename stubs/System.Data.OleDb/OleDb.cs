@@ -89,10 +89,11 @@ namespace System.Data.OleDb
             return Add(name, oleDbType, 0);
         }
 
-        // Jet binds by position: the parameter takes the name of its place.
+        // Jet binds by position: the parameter takes the name of its place. The size is a column
+        // width, not a length to cut the value to.
         public OleDbParameter Add(string name, OleDbType oleDbType, int size)
         {
-            OleDbParameter parameter = new OleDbParameter { ParameterName = "@p" + Count, Size = size };
+            OleDbParameter parameter = new OleDbParameter { ParameterName = "@p" + Count };
             Add(parameter);
             return parameter;
         }
