@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using global;
 using Xunit;
@@ -35,17 +33,7 @@ public class ExchangeTests
     {
         Pbx.Connect();
         Global.curentPorts.Ssh = "1";
-        var error = new StringWriter();
-        Console.SetError(error);
-        try
-        {
-            Assert.False(Global.makeRootNotLocalHost());
-        }
-        finally
-        {
-            Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
-        }
-        Assert.Contains("התחברות לשרת נכשלה", error.ToString());
+        Assert.Contains("התחברות לשרת נכשלה", Pbx.MessagesOf(() => Assert.False(Global.makeRootNotLocalHost())));
     }
 
     [Fact]

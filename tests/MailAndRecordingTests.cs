@@ -88,16 +88,6 @@ public class MailAndRecordingTests
         Assert.True(Global.DownloadRecording("127.0.0.1", 2222, Pbx.SshUser, Pbx.SshPassword, "2026/12/01", "q-500-0501-1.WAV", target));
         Assert.Equal(sound, File.ReadAllBytes(Path.Combine(target, "q-500-0501-1.wav")));
 
-        var error = new StringWriter();
-        Console.SetError(error);
-        try
-        {
-            Assert.False(Global.DownloadRecording("127.0.0.1", 2222, Pbx.SshUser, "wrong", "2026/12/01", "q-500-0501-1.WAV", target));
-        }
-        finally
-        {
-            Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
-        }
-        Assert.Contains("Permission denied", error.ToString());
+        Assert.Contains("Permission denied", Pbx.MessagesOf(() => Assert.False(Global.DownloadRecording("127.0.0.1", 2222, Pbx.SshUser, "wrong", "2026/12/01", "q-500-0501-1.WAV", target))));
     }
 }

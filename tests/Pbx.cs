@@ -63,6 +63,22 @@ static class Pbx
         Global.currentPrivilege = Global.privileges.Single(x => x.User == user);
     }
 
+    /// <summary>What the action shows in its message boxes (the stand-in writes them to standard error).</summary>
+    public static string MessagesOf(Action action)
+    {
+        var error = new StringWriter();
+        Console.SetError(error);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
+        }
+        return error.ToString();
+    }
+
     /// <summary>Runs parameterised SQL as the exchange itself would write its rows.</summary>
     public static void Exec(string sql, params object[] values)
     {
