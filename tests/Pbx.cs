@@ -23,11 +23,11 @@ static class Pbx
     }
 
     /// <summary>Saves the exchange's address and logins through the program's own calls.</summary>
-    public static void SaveExchangeSettings(string sshPort = "2222")
+    public static void SaveExchangeSettings()
     {
         Global.setupDetails.Ip = "127.0.0.1";
         Global.curentPorts.MySql = "3306";
-        Global.curentPorts.Ssh = sshPort;
+        Global.curentPorts.Ssh = "2222";
         Global.curentUsers.MySql = MySqlUser;
         Global.curentUsers.Ssh = SshUser;
         Global.curentPaswords.MySql = MySqlPassword;
