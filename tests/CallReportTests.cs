@@ -17,6 +17,7 @@ public class CallReportTests
     /// </summary>
     static void DayOfCalls(string visualPage = "")
     {
+        Pbx.Connect();
         Pbx.Exec("DELETE FROM asterisk.users");
         Pbx.Exec("INSERT INTO asterisk.users (extension, name, password) VALUES ('10', 'Dana', 'p10'), ('11', 'Avi', 'p11')");
         Pbx.Exec("DELETE FROM asterisk.queues_config");

@@ -187,6 +187,7 @@ public class DataJobsTests
     [Fact]
     public void ReportMailingsQueueAlertsAndSavedFilters()
     {
+        Pbx.Connect();
         Pbx.Exec("DELETE FROM asterisk.quadetro_Filters");
         Pbx.Exec("DELETE FROM asterisk.queues_config");
         Pbx.Exec("INSERT INTO asterisk.queues_config (extension, descr) VALUES ('500', 'Sales')");

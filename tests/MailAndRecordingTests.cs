@@ -51,6 +51,7 @@ public class MailAndRecordingTests
     [Fact]
     public void MailGoesToTheValidAddressesOfTheList()
     {
+        Pbx.Connect();
         Pbx.Exec("UPDATE asterisk.quadetro_campny_details SET NameCampny = 'Acme', smtpServer = '127.0.0.1', neadUserPas = 0");
         Pbx.LogIn("dana", "10");
         var listener = new TcpListener(IPAddress.Loopback, 0);
