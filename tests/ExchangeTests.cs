@@ -14,7 +14,7 @@ public class ExchangeTests
         Pbx.Exec("DROP TABLE IF EXISTS asterisk.quadetro_pages");
         Pbx.Exec("DROP TABLE IF EXISTS asterisk.quadetro_campny_details");
 
-        Global.setConnection("2");
+        Assert.Empty(Pbx.MessagesOf(() => Global.setConnection("2")));
 
         Assert.Equal("2", Global.df.GetCurentVersion());
         Assert.True(Global.makeRootNotLocalHost());
@@ -26,6 +26,10 @@ public class ExchangeTests
         Assert.Single(Global.df.GetCampnyDitalesGlobal().Rows);
         Global.createTables("asterisk");
         Assert.Single(Global.df.GetCampnyDitalesGlobal().Rows);
+
+        // A statement that fails is shown, not passed over.
+        Global.curentPaswords.MySql = "wrong";
+        Assert.Contains("Access denied", Pbx.MessagesOf(() => Global.df.createTimeClock()));
     }
 
     [Fact]

@@ -195,11 +195,13 @@ namespace global
                     }
                     else
                     {
+                        allSqlComands[lines] = allSqlComands[lines] + " " + aLineOfSqlCoomend.Substring(0, aLineOfSqlCoomend.IndexOf(';'));
                         lines++;
                         allSqlComands.Add("");
                     }
                 }
-                foreach (string sql in allSqlComands)
+                // What follows the last ';' is empty, and an empty statement would show an error.
+                foreach (string sql in allSqlComands.Where(x => x.Trim().Length > 0))
                 {
                     try
                     {

@@ -121,27 +121,27 @@ namespace WpfApplication3.global
 				this.connection.Open();
 				foreach (var responseTimeDetails in responseList)
 				{
-					// The values are bound as parameters, so doubling the quotes stores two quote
-					// characters in the table instead of escaping them. A null Number, Src or
-					// other string field throws here, and the whole batch then returns false.
-					this.command.Parameters[0].Value = responseTimeDetails.Number.Replace("'", "''");
+					// The values are bound as parameters, so they are stored as they are. A null
+					// Number, Src or other string field has no value to bind: the insert throws,
+					// and the whole batch then returns false.
+					this.command.Parameters[0].Value = responseTimeDetails.Number;
 					this.command.Parameters[1].Value = ((responseTimeDetails.ExtsNotAns != null) ? responseTimeDetails.ExtsNotAns : "");
-					this.command.Parameters[2].Value = responseTimeDetails.Src.Replace("'", "''");
-					this.command.Parameters[3].Value = responseTimeDetails.SrcName.Replace("'", "''");
-					this.command.Parameters[4].Value = responseTimeDetails.Dst.Replace("'", "''");
+					this.command.Parameters[2].Value = responseTimeDetails.Src;
+					this.command.Parameters[3].Value = responseTimeDetails.SrcName;
+					this.command.Parameters[4].Value = responseTimeDetails.Dst;
 					this.command.Parameters[5].Value = responseTimeDetails.BilSec;
 					this.command.Parameters[6].Value = responseTimeDetails.DurationTillAns;
-					this.command.Parameters[7].Value = responseTimeDetails.InOut.Replace("'", "''");
+					this.command.Parameters[7].Value = responseTimeDetails.InOut;
 					this.command.Parameters[8].Value = responseTimeDetails.Duration;
 					this.command.Parameters[9].Value = responseTimeDetails.Date;
-					this.command.Parameters[10].Value = responseTimeDetails.Answer.Replace("'", "''");
+					this.command.Parameters[10].Value = responseTimeDetails.Answer;
 					// The queue is stored as Name||Number, or as an empty string when it has no
 					// number.
-					this.command.Parameters[11].Value = ((responseTimeDetails.Que != null && responseTimeDetails.Que.Number != null && responseTimeDetails.Que.Number.Length > 0) ? (responseTimeDetails.Que.Name + "||" + responseTimeDetails.Que.Number) : "").Replace("'", "''");
-					this.command.Parameters[12].Value = responseTimeDetails.Did.Replace("'", "''");
-					this.command.Parameters[13].Value = responseTimeDetails.Outbound_cnum.Replace("'", "''");
-					this.command.Parameters[14].Value = responseTimeDetails.DstName.Replace("'", "''");
-					this.command.Parameters[15].Value = responseTimeDetails.Recordingfile.Replace("'", "''");
+					this.command.Parameters[11].Value = ((responseTimeDetails.Que != null && responseTimeDetails.Que.Number != null && responseTimeDetails.Que.Number.Length > 0) ? (responseTimeDetails.Que.Name + "||" + responseTimeDetails.Que.Number) : "");
+					this.command.Parameters[12].Value = responseTimeDetails.Did;
+					this.command.Parameters[13].Value = responseTimeDetails.Outbound_cnum;
+					this.command.Parameters[14].Value = responseTimeDetails.DstName;
+					this.command.Parameters[15].Value = responseTimeDetails.Recordingfile;
 					num += this.command.ExecuteNonQuery();
 				}
 				this.connection.Close();
@@ -219,8 +219,8 @@ namespace WpfApplication3.global
 
 		/// <summary>
 		/// Runs the statement and drains the reader so that every result is consumed. An empty
-		/// database name connects without selecting a database. All errors are swallowed, so the
-		/// caller gets no sign of failure.
+		/// database name connects without selecting a database. An error is shown in a message box
+		/// and not thrown.
 		/// </summary>
 		public void UpdateAndDeleteAndInsertToMySql(string stm, string DatabaseName)
 		{
@@ -274,9 +274,10 @@ namespace WpfApplication3.global
 				}
 				mySqlConnection.Close();
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
 			    mySqlConnection.Close();
+			    System.Windows.MessageBox.Show(ex.Message);
 			}
 		
 		}
