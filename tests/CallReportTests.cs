@@ -23,7 +23,7 @@ public class CallReportTests
         Pbx.Exec("DELETE FROM asterisk.queues_config");
         Pbx.Exec("INSERT INTO asterisk.queues_config (extension, descr) VALUES ('500', @0)", "מכירות");
         Pbx.Exec("DELETE FROM asterisk.visual_phonebook");
-        Pbx.Exec("INSERT INTO asterisk.visual_phonebook (Firstname, Lastname, Phone1, private) VALUES ('Yossi', 'Mizrahi', '0521234567', 'no')");
+        Pbx.Exec("INSERT INTO asterisk.visual_phonebook (Firstname, Lastname, Phone1, private) VALUES ('Yossi', 'Mizrahi', '0521234567', 'no'), ('Rina', 'Cohen', '0502', 'no')");
         Pbx.Exec("DELETE FROM asteriskcdrdb.cdr");
         Pbx.LogIn("dana", "10", visualPage);
         Global.PhoneBook = PhoneRecord.ConvertFromTblToPhoneRecord(Global.df.GetPhoneBook());
@@ -68,7 +68,7 @@ public class CallReportTests
         Assert.Equal(("500", "מכירות", "q-500-0501-1.wav", "0399"), (answered.Que.Number, answered.Que.Name, answered.Recordingfile, answered.Did));
 
         ResponseTimeDetails unanswered = Call(11);
-        Assert.Equal(("לא נענתה", 45, 0, "", "10", "500"), (unanswered.Answer, unanswered.DurationTillAns, unanswered.BilSec, unanswered.Dst, unanswered.ExtsNotAns, unanswered.Que.Number));
+        Assert.Equal(("לא נענתה", 45, 0, "", "10", "500", "Rina Cohen"), (unanswered.Answer, unanswered.DurationTillAns, unanswered.BilSec, unanswered.Dst, unanswered.ExtsNotAns, unanswered.Que.Number, unanswered.SrcName));
 
         Assert.Equal(("תא קולי 10", "נענתה", 5, null), (Call(14).Dst, Call(14).Answer, Call(14).DurationTillAns, Call(14).Que.Name));
         Assert.Equal(("app-blackhole", "לא נענתה"), (Call(15).Dst, Call(15).Answer));
@@ -95,7 +95,7 @@ public class CallReportTests
     {
         DayOfCalls();
         DateTime past = Today.AddDays(-3);
-        Pbx.Cdr(past.AddHours(10), "PA", "0501", "500", "Queue", 90, 80, "ANSWERED", "ext-queues", "0399", cnam: "Moshe");
+        Pbx.Cdr(past.AddHours(10), "PA", "0501", "500", "Queue", 90, 80, "ANSWERED", "ext-queues", "0399", cnam: "O'Brien");
         Pbx.Cdr(past.AddHours(10).AddSeconds(5), "PA", "0501", "10", "Dial", 20, 0, "NO ANSWER", "from-queue", "0399");
         Pbx.Cdr(past.AddHours(10).AddSeconds(30), "PA", "0501", "11", "Dial", 60, 50, "ANSWERED", "from-queue", "0399", recording: "q-500-0501-2.wav");
         Pbx.Cdr(past.AddHours(16), "PE", "10", "0521234567", "Dial", 45, 40, "ANSWERED", outbound: "0399");

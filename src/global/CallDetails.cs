@@ -191,8 +191,8 @@ public class CallDetails : INotifyPropertyChanged, IComparable<CallDetails>
                 call.ExtOrPhone = row["dst"].ToString();
                 call.did = row["did"].ToString();
                 call.outbound_cnum = row["outbound_cnum"].ToString();
-                // Phone book wins over the user list. Either match is only provisional, because
-                // the caller-ID step below always overwrites the name.
+                // Phone book wins over the user list. A caller-ID name, when the row has one,
+                // overwrites the name found.
                 if (Global.PhoneBook.Where(x => x.Phone1 == call.Number | x.Phone2 == call.Number).Count()>0)
                 {
                     call.name = Global.PhoneBook.Where(x => x.Phone1 == call.Number | x.Phone2 == call.Number).FirstOrDefault().Firstname + " " + Global.PhoneBook.Where(x => x.Phone1 == call.Number | x.Phone2 == call.Number).FirstOrDefault().Lastname;
@@ -203,7 +203,7 @@ public class CallDetails : INotifyPropertyChanged, IComparable<CallDetails>
                         call.name = Global.users.Where(x => x.Extension == call.Number).FirstOrDefault().Name;
                 }       
                 // cnam is used only when it is non-empty and differs from Src. Otherwise clid is
-                // tried, and failing both the name is cleared to "".
+                // tried, and failing both the name found above is kept, or "" when there is none.
                 if (row["cnam"] != null && row["cnam"].ToString().Length>0 && !row["cnam"].ToString().Equals(call.Src))
                 {
                     call.name = ReencodeText(row["cnam"].ToString());
@@ -219,7 +219,7 @@ public class CallDetails : INotifyPropertyChanged, IComparable<CallDetails>
                     call.name = ReencodeText(x);
                 }                    
                 else
-                { call.name = ""; }
+                { call.name = call.name ?? ""; }
                 call.Lastapp = row["lastapp"].ToString();
                 call.Linkedid = row["linkedid"].ToString();
                 call.Dcontext = row["dcontext"].ToString();

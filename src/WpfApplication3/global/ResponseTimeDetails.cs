@@ -92,7 +92,7 @@ namespace WpfApplication3.global
                     value ="";
                 }
                 srcName = value;
-                RaisePropertyChanged("EXNameFilter");
+                RaisePropertyChanged("SrcName");
             }
         }
         public string Dst
@@ -386,9 +386,7 @@ namespace WpfApplication3.global
                             // when there is no answer yet.
                             responseTimeDetailes.dst = (cd.Answer == "ANSWERED" && cd.Lastapp != "Queue") ? (responseTimeDetailes.dst == null) ? cd.Dst : (!responseTimeDetailes.dst.Contains(cd.Dst) ? cd.Dst : responseTimeDetailes.dst) : responseTimeDetailes.dst == null?"":responseTimeDetailes.dst;
                             // Unanswered extensions build up as a comma list without repeats.
-                            // Containment is tested by substring, so "10" is treated as present
-                            // once "101" is listed.
-                            responseTimeDetailes.ExtsNotAns = (cd.Answer == "NO ANSWER" & cd.Lastapp != "Queue") ? (responseTimeDetailes.ExtsNotAns==null? cd.Dst: (!responseTimeDetailes.ExtsNotAns.Contains(cd.Dst)? responseTimeDetailes.ExtsNotAns+","+ cd.Dst : responseTimeDetailes.ExtsNotAns)) : responseTimeDetailes.ExtsNotAns;
+                            responseTimeDetailes.ExtsNotAns = (cd.Answer == "NO ANSWER" & cd.Lastapp != "Queue") ? (responseTimeDetailes.ExtsNotAns==null? cd.Dst: (!responseTimeDetailes.ExtsNotAns.Split(',').Contains(cd.Dst)? responseTimeDetailes.ExtsNotAns+","+ cd.Dst : responseTimeDetailes.ExtsNotAns)) : responseTimeDetailes.ExtsNotAns;
                         }
                     }
                     else if (needToAddCalls.First().Dcontext.Equals("app-queue-toggle"))
@@ -438,13 +436,10 @@ namespace WpfApplication3.global
                     {
                         responseTimeDetailes.Dst = "תא קולי "+responseTimeDetailes.Dst.Substring(3);
                     }
-                    // The answering destination is removed from the not-answered list. The
-                    // comma-prefixed form is removed first so that no stray separator is left
-                    // behind.
+                    // The answering destination is removed from the not-answered list.
                     if (responseTimeDetailes.ExtsNotAns!=null & responseTimeDetailes.dst!=null & responseTimeDetailes.ExtsNotAns!="" & responseTimeDetailes.dst!="" && responseTimeDetailes.ExtsNotAns.Contains(responseTimeDetailes.dst))
                     {
-                       responseTimeDetailes.ExtsNotAns =  responseTimeDetailes.ExtsNotAns.Replace("," + responseTimeDetailes.dst, "");
-                       responseTimeDetailes.ExtsNotAns =  responseTimeDetailes.ExtsNotAns.Replace(responseTimeDetailes.dst, "");
+                       responseTimeDetailes.ExtsNotAns = string.Join(",", responseTimeDetailes.ExtsNotAns.Split(',').Where(x => x != responseTimeDetailes.dst));
                     }
                     // The phone book is checked before the user list. Empty phone fields are
                     // skipped so that an empty Dst cannot match them.
