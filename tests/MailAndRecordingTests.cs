@@ -62,7 +62,7 @@ public class MailAndRecordingTests
         var received = ReceiveOneMessage(listener);
 
         var attachment = new Attachment(new MemoryStream(Encoding.UTF8.GetBytes("time,number\n10:00,0501\n")), "report.csv");
-        Actions.sendEmail("דוח יומי", "<b>שלום</b>", "a@example.com,not an address,b@example.com", attachment);
+        Actions.sendEmail("דוח יומי", "<b>שלום</b>", "a@example.com,not an address, b@example.com", attachment);
 
         Assert.True(received.Wait(10000));
         listener.Stop();
@@ -74,6 +74,37 @@ public class MailAndRecordingTests
         Assert.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes("<b>שלום</b>")), data);
         Assert.Contains("report.csv", data);
         Assert.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes("time,number\n10:00,0501\n")), data);
+    }
+
+    [Fact]
+    public void ALoginGoesOnlyOverAnEncryptedConnection()
+    {
+        Pbx.Connect();
+        Pbx.Exec("UPDATE asterisk.quadetro_campny_details SET smtpServer = '127.0.0.1', smtpUsername = 'dana', smtpPassword = 'pw', neadUserPas = 1");
+        Pbx.LogIn("dana", "10");
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        Global.curentPorts.Smtp = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
+        // A server that offers STARTTLS and a login: it keeps the client's commands up to the first
+        // one after EHLO, then hangs up.
+        var commands = Task.Run(() =>
+        {
+            using (TcpClient client = listener.AcceptTcpClient())
+            using (var reader = new StreamReader(client.GetStream(), Encoding.ASCII))
+            using (var writer = new StreamWriter(client.GetStream(), Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true })
+            {
+                writer.WriteLine("220 localhost");
+                string ehlo = reader.ReadLine();
+                writer.WriteLine("250-localhost\r\n250-STARTTLS\r\n250 AUTH LOGIN PLAIN");
+                return new[] { ehlo, reader.ReadLine() };
+            }
+        });
+
+        Pbx.MessagesOf(() => Actions.sendEmail("s", "b", "a@example.com", null));
+
+        Assert.True(commands.Wait(10000));
+        listener.Stop();
+        Assert.Equal("STARTTLS", commands.Result[1]);
     }
 
     [Fact]

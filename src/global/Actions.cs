@@ -44,14 +44,14 @@ namespace @global
                 string userEmail = Global.campnyDitalesGlobal.SmtpUsername;
                 string passwordEmail = Global.campnyDitalesGlobal.SmtpPassword;
 
-                MailMessage message = new System.Net.Mail.MailMessage();
+                using MailMessage message = new System.Net.Mail.MailMessage();
                 message.From = new MailAddress(emailFrom, nameFrom, Encoding.UTF8);
                 if (emailAddress.Contains(","))
                 {
                     string[] splited = emailAddress.Split(',');
                     foreach (string st in splited) {
-                        if(IsValidEmail(st))
-                            message.To.Add(st.Normalize());
+                        if(IsValidEmail(st.Trim()))
+                            message.To.Add(st.Trim().Normalize());
                     }
                 }
                 else  message.To.Add(emailAddress.Normalize());
@@ -62,7 +62,7 @@ namespace @global
                 message.SubjectEncoding = Encoding.UTF8;
                 message.BodyEncoding = Encoding.UTF8;
                 message.Body = mesege;
-                SmtpClient smtp = new SmtpClient(smtpServer);
+                using SmtpClient smtp = new SmtpClient(smtpServer);
                 if (Global.campnyDitalesGlobal.NeadUserPas)
                 {
                     smtp.Credentials = new System.Net.NetworkCredential(userEmail, passwordEmail);
@@ -75,7 +75,8 @@ namespace @global
                 {
                     smtp.Port = int.Parse(Global.curentPorts.Smtp);
                 }
-                smtp.EnableSsl = false;
+                // The user name and password go only over an encrypted (STARTTLS) connection.
+                smtp.EnableSsl = Global.campnyDitalesGlobal.NeadUserPas;
 
 
                 smtp.Send(message);
