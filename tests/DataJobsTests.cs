@@ -149,18 +149,19 @@ public class DataJobsTests
         Global.getData();
         Assert.Equal(new[] { "Support", "Sales" }, Global.Offices.Single().Groups);
 
-        var dana = new UserForTimeClock { UserName = "Dana Levi", Id = 5, Mail = "d@example.com", Office = "Jerusalem", Group = "Support", StandardHours = 8, Pasword = "" };
+        var dana = new UserForTimeClock { UserName = "Dana Levi", Id = 5, Mail = "d@example.com", Office = "Jerusalem", Group = "Support", StandardHours = 8, Pasword = "secret" };
         Global.df.InsertUserForTimeClock(dana);
         UserForTimeClock read = UserForTimeClock.ConvertFromTblToUserForTimeClock(Global.df.GetUsersFortimeclock()).Single();
         Assert.Equal((5, "Jerusalem", "Support", 8, "d@example.com"), (read.Id, read.Office, read.Group, read.StandardHours, read.Mail));
+        Assert.Equal("xy/gRonXQz8UE", Global.df.GetUsersFortimeclock().Rows[0]["employee_passwd"]);
 
-        dana.Pasword = "secret";
+        dana.Pasword = "pass1234";
         dana.StandardHours = 6;
         Global.df.UpdateUserForTimeClock(dana);
         dana.Pasword = "";
         Global.df.UpdateUserForTimeClock(dana);
         DataRow row = Global.df.GetUsersFortimeclock().Rows[0];
-        Assert.Equal("xy/gRonXQz8UE", row["employee_passwd"]);
+        Assert.Equal("xyW4KMS.Cdqe.", row["employee_passwd"]);
         Assert.Equal(6, UserForTimeClock.ConvertFromTblToUserForTimeClock(Global.df.GetUsersFortimeclock()).Single().StandardHours);
         Global.df.DeleteUserForTimeClock(dana);
         Assert.Empty(Global.df.GetUsersFortimeclock().Rows);
@@ -209,6 +210,15 @@ public class DataJobsTests
         Assert.Equal(("b@example.com", 1, false, (DateTime?)new DateTime(2026, 12, 1)), (mailing.Email, mailing.Frequency, mailing.Active, mailing.Last_date_send));
         Global.df.DeliteDistributingReports(mailing.Id);
         Assert.Empty(Global.df.GetDistributingReports().Rows);
+        // Each mailing keeps the items of its own filter.
+        Global.df.InsertFilterReport("calls of 11", "dst='11'", 1);
+        Global.getData();
+        foreach (FilterReport saved in Global.filterReports)
+        {
+            saved.Items = new Dictionary<string, object> { { "dst", saved.Name } };
+            Global.df.InsertDistributingReports("08:30", saved.Id, "a@example.com", 7, true);
+        }
+        Assert.All(DistributingReports.ConvertFromTblDistributingReports(Global.df.GetDistributingReports()), x => Assert.Equal(x.FilterReport.Name, x.FilterReport.Items["dst"]));
 
         Global.df.InsertControlExtensions("00:05:00", "0501", 500, "2026-12-01 08:00", "2026-12-01 17:00", "a@example.com");
         ControlExtensions alert = ControlExtensions.ConvertFromTblControlExtensions(Global.df.GetControlExtensions()).Single();

@@ -1,3 +1,5 @@
+using System.Data;
+using System.Linq;
 using global;
 using WpfApplication3.global;
 using Xunit;
@@ -14,6 +16,9 @@ public class SettingsTests
         Assert.Equal("3306", Global.curentPorts.MySql);
         Assert.Equal("root", Global.curentUsers.Ssh);
         Assert.Equal("", Global.curentPaswords.Ssh);
+
+        Global.df.InsertSetupDitales(new SetupDitales { Ip = "127.0.0.1", Version = "1.1" });
+        Assert.Contains(Global.df.GetSetupDitales().Rows.Cast<DataRow>(), x => x["IP"].ToString() == "127.0.0.1" && x["Version"].ToString() == "1.1");
     }
 
     [Fact]

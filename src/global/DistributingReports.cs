@@ -26,7 +26,7 @@ namespace global
             set 
             {
                 id = value;
-                RaisePropertyChanged("ID"); 
+                RaisePropertyChanged("Id"); 
             }
         }
         private DateTime timeSend;
@@ -122,10 +122,7 @@ namespace global
                 Return.Last().FilterReport.Name = Global.filterReports.SingleOrDefault(x => x.Id == int.Parse(row["filterId"].ToString())).Name;
                 Return.Last().FilterReport.Query = Global.filterReports.SingleOrDefault(x => x.Id == int.Parse(row["filterId"].ToString())).Query;
                 Return.Last().FilterReport.KindOfFilter = Global.filterReports.SingleOrDefault(x => x.Id == int.Parse(row["filterId"].ToString())).KindOfFilter;
-                // Items is backed by a static field in FilterReport, so this assignment replaces
-                // the dictionary seen by every FilterReport instance. It throws if
-                // Global.filterReports is empty.
-                Return.Last().FilterReport.Items = Global.filterReports.FirstOrDefault().Items;
+                Return.Last().FilterReport.Items = Global.filterReports.SingleOrDefault(x => x.Id == int.Parse(row["filterId"].ToString())).Items;
                 Return.Last().TimeSend = DateTime.Parse(row["timeSend"].ToString());
                 // Fields set directly here (email, frequency, last_date_send, active) raise no
                 // PropertyChanged. The list is not yet bound, so no listener misses anything.

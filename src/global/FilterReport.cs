@@ -50,11 +50,7 @@ namespace global
             set { kindOfFilter = value; }
         }
 
-        /// <summary>
-        /// The static field means all FilterReport instances share one dictionary. Setting Items on
-        /// any instance changes it for all, but only that instance raises PropertyChanged.
-        /// </summary>
-        private static Dictionary<string, object> items;
+        private Dictionary<string, object> items;
         public Dictionary<string, object> Items 
         {
             get { return items; }
@@ -64,8 +60,7 @@ namespace global
         }
         /// <summary>
         /// Builds one filter per row from the Name, Id, Query and kindOfFilter columns. Id and
-        /// kindOfFilter must parse as integers, or the whole load throws. Items is not touched, so
-        /// loading keeps the shared dictionary.
+        /// kindOfFilter must parse as integers, or the whole load throws. Items is not touched.
         /// </summary>
         public static List<FilterReport> ConvertFromTblToFilterReport(DataTable dt)
         {

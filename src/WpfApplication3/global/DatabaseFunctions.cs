@@ -318,9 +318,8 @@ namespace WpfApplication3.global
 
        public bool EditBiling(bilingDitaales biling,DateTime date)
        {
-           // The stored text puts the time before the date, and "hh" is the 12-hour clock with no
-           // AM/PM marker.
-           string dateSaved = date.ToString("hh:mm:ss yyyy-MM-dd");
+           // The stored text puts the time, on the 24-hour clock, before the date.
+           string dateSaved = date.ToString("HH:mm:ss yyyy-MM-dd");
            string sql = "UPDATE quadetro_ext_limit SET  seconds=" + biling.BilSec + ",comment='" + EscapeMySql(biling.Comment) + "',dateUpdate='" + dateSaved + "',limit_amount_add= " + biling.Limit_amount_add + " where ext="+biling.Ext;
            db.UpdateAndDeleteAndInsertToMySql(sql, "asterisk");
            return true;
@@ -633,9 +632,9 @@ namespace WpfApplication3.global
        
        public void InsertUserForTimeClock(UserForTimeClock user)
        {
-           // On insert, Pasword is written as given, without the UnixCrypt step used in
-           // UpdateUserForTimeClock.
-           String sql = "insert into employees(empfullname,email,groups,office,StandardHours,employid,employee_passwd) values( '" + EscapeMySql(user.UserName) + "','" + EscapeMySql(user.Mail) + "','" + EscapeMySql(user.Group) + "','" + EscapeMySql(user.Office) + "'," + user.StandardHours + "," + user.Id + ",'" + EscapeMySql(user.Pasword) + "')";
+           // A password is hashed with UnixCrypt, as in UpdateUserForTimeClock; an empty one is
+           // written as given.
+           String sql = "insert into employees(empfullname,email,groups,office,StandardHours,employid,employee_passwd) values( '" + EscapeMySql(user.UserName) + "','" + EscapeMySql(user.Mail) + "','" + EscapeMySql(user.Group) + "','" + EscapeMySql(user.Office) + "'," + user.StandardHours + "," + user.Id + ",'" + EscapeMySql(String.IsNullOrEmpty(user.Pasword) ? user.Pasword : UnixCrypt.Crypt("xy;((", user.Pasword)) + "')";
            db.UpdateAndDeleteAndInsertToMySql(sql, "timeclock");
        }
 
@@ -688,7 +687,7 @@ namespace WpfApplication3.global
 
        public void InsertControlExtensions( string timeSend,string phon,int queId , string fromTime,string totime,string mail)
       {
-          db.UpdateAndDeleteAndInsertToMySql("insert into quadetro_ControlQues(timeSend,phon,queId,fromTime,toTime,UserId,mail) values(' " + EscapeMySql(timeSend) + "','" + EscapeMySql(phon) + "'," + queId +",'" + EscapeMySql(fromTime) + "','" + EscapeMySql(totime) + "',"+Global.currentPrivilege.Id+",'"+EscapeMySql(mail)+"')", "asterisk");
+          db.UpdateAndDeleteAndInsertToMySql("insert into quadetro_ControlQues(timeSend,phon,queId,fromTime,toTime,UserId,mail) values('" + EscapeMySql(timeSend) + "','" + EscapeMySql(phon) + "'," + queId +",'" + EscapeMySql(fromTime) + "','" + EscapeMySql(totime) + "',"+Global.currentPrivilege.Id+",'"+EscapeMySql(mail)+"')", "asterisk");
       }
 
        public void updateControlExtensions(string timeSend, string phon, int queId, int id,string fromTime,string totime,string mail)
@@ -732,7 +731,7 @@ namespace WpfApplication3.global
        public void InsertSetupDitales(SetupDitales setupDitales)
        {
          
-           string sql = "insert into campeny( IP,Version,User,Pass) values( '" + EscapeJet(setupDitales.Ip) + "','" + EscapeJet(setupDitales.Version) + "')";
+           string sql = "insert into SetupDitales( IP,Version) values( '" + EscapeJet(setupDitales.Ip) + "','" + EscapeJet(setupDitales.Version) + "')";
               db.insert(sql);
        }
 

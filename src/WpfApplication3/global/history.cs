@@ -47,7 +47,7 @@ namespace WpfApplication3.@global
                 histories.Last().Id = int.Parse(dataRow["ID"].ToString());
                 histories.Last().TextMesege = dataRow["TextMesege"].ToString();
                 DateTime a = new DateTime(1993, 9, 13);
-                if (DateTime.TryParse(dataRow["DateOfSend"].ToString(), out a))
+                if (DateTime.TryParse(dataRow["DateOfSend"].ToString(), out DateTime parsed))
                 {
                     histories.Last().DateOfSend = DateTime.Parse(dataRow["DateOfSend"].ToString());
                 }
