@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using global;
 using WpfApplication3.global;
 using Xunit;
@@ -29,6 +30,21 @@ public class BasicsTests
     {
         Assert.Equal("m+K7TN1k+ag=", Actions.EncryptString(""));
         Assert.Equal("סיסמה1", Actions.DecryptString(Actions.EncryptString("סיסמה1")));
+    }
+
+    [Fact]
+    public void QueueBrushesCycleThroughTheNineColours()
+    {
+        // Test code can't name WPF's types, so the brushes are read through reflection.
+        var queue = new QuesDitale();
+        var colours = new List<object>();
+        for (int i = 0; i < 10; i++)
+        {
+            object brush = typeof(QuesDitale).GetMethod("GetRandomBrush").Invoke(queue, null);
+            colours.Add(brush.GetType().GetProperty("Color").GetValue(brush));
+        }
+        Assert.Equal(9, colours.Distinct().Count());
+        Assert.Equal(colours[0], colours[9]);
     }
 
     static ResponseTimeDetails Call(DateTime date, string answer, int wait, int talk)

@@ -51,8 +51,8 @@ namespace @global
         private string _AverageTalkTime; public string AverageTalkTime { get { return _AverageTalkTime; } set { { _AverageTalkTime = value; RaisePropertyChanged("AverageTalkTime"); } } }
         private SolidColorBrush _RandomColor; public SolidColorBrush RandomColor { get { return _RandomColor; } set { { _RandomColor = value; RaisePropertyChanged("RandomColor"); } } }
         /// <summary>
-        /// The list is static and shared by every instance. Each constructor call appends the nine
-        /// colours again, so after n instances it holds 9 × n entries.
+        /// The list is static and shared by every instance; the first constructor call fills it with
+        /// the nine colours.
         /// </summary>
         public static List<Color> colors = new List<Color>();
         /// <summary>
@@ -63,10 +63,12 @@ namespace @global
         
         Random _rand = new Random();
         /// <summary>
-        /// Each instance creation adds one more copy of the palette to the shared colour list.
+        /// The first instance creation fills the shared colour list with the palette.
         /// </summary>
         public  QuesDitale()
         {
+            if (colors.Count > 0)
+                return;
             colors.Add(Colors.PaleGoldenrod);
             colors.Add(Colors.LightCoral);
             colors.Add(Colors.DarkSalmon);
@@ -79,13 +81,11 @@ namespace @global
         }
         /// <summary>
         /// Cycles through the shared colour list rather than picking at random. The index runs 0,
-        /// 1, … 9 and then wraps to 0, a cycle of ten positions. With two or more instances
-        /// created, position 9 is the first colour of the second copy, so the colours repeat in the
-        /// same order.
+        /// 1, … 8 and then wraps to 0, a cycle of the nine colours.
         /// </summary>
         public SolidColorBrush GetRandomBrush()
         {
-            if (index < 9)
+            if (index < colors.Count - 1)
             {
                 index++;
             }
