@@ -48,15 +48,25 @@ public class MailAndRecordingTests
         });
     }
 
-    [Fact]
-    public void MailGoesToTheValidAddressesOfTheList()
+    /// <summary>
+    /// Logs in as dana with the company's mail settings given, and a loopback listener as the SMTP
+    /// server.
+    /// </summary>
+    static TcpListener MailServer(string settings)
     {
         Pbx.Connect();
-        Pbx.Exec("UPDATE asterisk.quadetro_campny_details SET NameCampny = 'Acme', smtpServer = '127.0.0.1', neadUserPas = 0");
+        Pbx.Exec("UPDATE asterisk.quadetro_campny_details SET smtpServer = '127.0.0.1', " + settings);
         Pbx.LogIn("dana", "10");
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         Global.curentPorts.Smtp = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
+        return listener;
+    }
+
+    [Fact]
+    public void MailGoesToTheValidAddressesOfTheList()
+    {
+        TcpListener listener = MailServer("NameCampny = 'Acme', neadUserPas = 0");
         Global.df.updatePorts(Global.curentPorts);
         Global.curentPorts = ports.ConvertFromTblToPorts(Global.df.GetCurentPorts());
         var received = ReceiveOneMessage(listener);
@@ -79,12 +89,7 @@ public class MailAndRecordingTests
     [Fact]
     public void ALoginGoesOnlyOverAnEncryptedConnection()
     {
-        Pbx.Connect();
-        Pbx.Exec("UPDATE asterisk.quadetro_campny_details SET smtpServer = '127.0.0.1', smtpUsername = 'dana', smtpPassword = 'pw', neadUserPas = 1");
-        Pbx.LogIn("dana", "10");
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        Global.curentPorts.Smtp = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
+        TcpListener listener = MailServer("smtpUsername = 'dana', smtpPassword = 'pw', neadUserPas = 1");
         // A server that offers STARTTLS and a login: it keeps the client's commands up to the first
         // one after EHLO, then hangs up.
         var commands = Task.Run(() =>
