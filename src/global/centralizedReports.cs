@@ -18,83 +18,80 @@ namespace global
 		/// </summary>
 		public static centralizedReportsss ConvertFromCalDitalesToResponse(List<ResponseTimeDetails> ResponseTimeDetails, int Range, TimeSpan fromhour, TimeSpan ToHour)
 		{
-			var centralizedReportsss = new centralizedReportsss();
-			List<ResponseTimeDetails> list = new List<ResponseTimeDetails>();
-			var list2 = new List<ResponseTimeDetails>();
+			var reports = new centralizedReportsss();
+			List<ResponseTimeDetails> group = new List<ResponseTimeDetails>();
+			var remaining = new List<ResponseTimeDetails>();
 			foreach (var item in ResponseTimeDetails)
 			{
-				list2.Add(item);
+				remaining.Add(item);
 			}
 			// Works on a copy, so the caller's list keeps the records that fall outside the hour
 			// window.
-			list2.RemoveAll((ResponseTimeDetails x) => x.Date.TimeOfDay < fromhour | x.Date.TimeOfDay > ToHour);
+			remaining.RemoveAll(x => x.Date.TimeOfDay < fromhour | x.Date.TimeOfDay > ToHour);
 			// Sorting by date and then queue makes the first remaining record seed the groups in
 			// time order.
-			list2 = list2.OrderBy((ResponseTimeDetails x) => x.Date).ThenBy((ResponseTimeDetails x) => x.Que.Number).ToList();
-			while (list2.Count() != 0)
+			remaining = remaining.OrderBy(x => x.Date).ThenBy(x => x.Que.Number).ToList();
+			while (remaining.Count() != 0)
 			{
-				List<ResponseTimeDetails> tempList = list2;
 				// The group takes every remaining record that matches the first one's queue, day
 				// and hour bucket. The first record always matches itself, so each pass removes at
 				// least one record and the loop ends.
-				list = tempList.Where((ResponseTimeDetails x) => x.Que.Number == list2[0].Que.Number & x.Date.Date == list2[0].Date.Date & x.Date.Hour / Range == list2[0].Date.Hour / Range).ToList();
-				list2 = list2.Except(list).ToList();
-				centralizedReportsss.Add(new centralizedReports());
-				centralizedReportsss.Last().Exts = getAllExtshion(list);
-				centralizedReportsss.Last().calTil1Minit = 0;
-				centralizedReportsss.Last().calTil3Minit = 0;
-				centralizedReportsss.Last().calMorThen3Minit = 0;
-				centralizedReportsss.Last().SumBilSec = 0;
-				centralizedReportsss.Last().CalNotanswer = 0;
-				centralizedReportsss.Last().Duration = 0;
-				foreach (var item2 in list)
+				group = remaining.Where(x => x.Que.Number == remaining[0].Que.Number & x.Date.Date == remaining[0].Date.Date & x.Date.Hour / Range == remaining[0].Date.Hour / Range).ToList();
+				remaining = remaining.Except(group).ToList();
+				reports.Add(new centralizedReports());
+				reports.Last().Exts = getAllExtshion(group);
+				reports.Last().calTil1Minit = 0;
+				reports.Last().calTil3Minit = 0;
+				reports.Last().calMorThen3Minit = 0;
+				reports.Last().SumBilSec = 0;
+				reports.Last().CalNotanswer = 0;
+				reports.Last().Duration = 0;
+				foreach (var record in group)
 				{
 					// Only this exact Answer text counts as answered. Any other value, including
 					// null, is counted as not answered.
-					if (item2.Answer == "נענתה")
+					if (record.Answer == "נענתה")
 					{
 						// Answer time under 60 goes to the one-minute bucket, 60 to 179 to the
 						// three-minute bucket, and 180 or more to the later bucket.
-						if (item2.DurationTillAns < 60)
+						if (record.DurationTillAns < 60)
 						{
-							centralizedReportsss.Last().calTil1Minit++;
+							reports.Last().calTil1Minit++;
 						}
-						else if (item2.DurationTillAns < 180)
+						else if (record.DurationTillAns < 180)
 						{
-							centralizedReportsss.Last().calTil3Minit++;
+							reports.Last().calTil3Minit++;
 						}
 						else
 						{
-							centralizedReportsss.Last().calMorThen3Minit++;
+							reports.Last().calMorThen3Minit++;
 						}
 					}
 					else
 					{
-						centralizedReportsss.Last().CalNotanswer++;
+						reports.Last().CalNotanswer++;
 					}
 					// Billed seconds and time to answer are summed over every record in the group,
 					// answered or not.
-					centralizedReportsss.Last().SumBilSec += item2.BilSec;
-					centralizedReportsss.Last().Duration += item2.DurationTillAns;
+					reports.Last().SumBilSec += record.BilSec;
+					reports.Last().Duration += record.DurationTillAns;
 				}
-				centralizedReportsss.Last().SumAnswerdCall = list.Count() - centralizedReportsss.Last().CalNotanswer;
-				// Integer division. A billed total of 125 over 2 calls gives 62. The list is never
+				reports.Last().SumAnswerdCall = group.Count() - reports.Last().CalNotanswer;
+				// Integer division. A billed total of 125 over 2 calls gives 62. The group is never
 				// empty here, so there is no division by zero.
-				centralizedReportsss.Last().AvrageBilSec = centralizedReportsss.Last().SumBilSec / list.Count();
-				centralizedReportsss.Last().Que = list.First().Que;
-				centralizedReportsss.Last().Date = list.First().Date;
-				int duration = centralizedReportsss.Last().Duration;
-				// The division is done in int before the cast, so a total of 7 over 2 calls gives
-				// 3.0, not 3.5.
-				centralizedReportsss.Last().AvragedircshonTilAns = (float)(duration / list.Count());
+				reports.Last().AvrageBilSec = reports.Last().SumBilSec / group.Count();
+				reports.Last().Que = group.First().Que;
+				reports.Last().Date = group.First().Date;
+				// The division is done in int, so a total of 7 over 2 calls gives 3.0, not 3.5.
+				reports.Last().AvragedircshonTilAns = reports.Last().Duration / group.Count();
 				// Groups whose queue number is null or empty are built and then dropped. Their
-				// records have still been removed from list2, so they never reach the result.
-				if (centralizedReportsss.Last().Que.Number == null | centralizedReportsss.Last().Que.Number == "")
+				// records have still been removed from remaining, so they never reach the result.
+				if (reports.Last().Que.Number == null | reports.Last().Que.Number == "")
 				{
-					centralizedReportsss.Remove(centralizedReportsss.Last());
+					reports.Remove(reports.Last());
 				}
 			}
-			return centralizedReportsss;
+			return reports;
 		}
 
 		/// <summary>
@@ -107,43 +104,42 @@ namespace global
 			string result;
 			try
 			{
-				var list = new List<string>();
+				var extensions = new List<string>();
 				foreach (var item in subCallsZman)
 				{
 					if (item.ExtsNotAns != null)
 					{
-						string[] array = item.ExtsNotAns.Split(',');
-						for (int i = 0; i < array.Length; i++)
+						string[] notAnswered = item.ExtsNotAns.Split(',');
+						for (int i = 0; i < notAnswered.Length; i++)
 						{
-							string item2 = array[i];
+							string extension = notAnswered[i];
 							// The item is added only when no existing entry equals it, which keeps
-							// the list free of duplicates.
-							if (list.Where((string x) => x != item2).Count() == list.Count())
+							// the extensions free of duplicates.
+							if (extensions.Where(x => x != extension).Count() == extensions.Count())
 							{
-								list.Add(item2);
+								extensions.Add(extension);
 							}
 						}
 					}
-					if (!(item.Dst == null) & !(item.Answer == null))
+					if (item.Dst != null & item.Answer != null)
 					{
 						bool answered = item.Answer == "נענתה";
-						if (answered & list.Where((string x) => x != item.Dst).Count() == list.Count())
+						if (answered & extensions.Where(x => x != item.Dst).Count() == extensions.Count())
 						{
-							list.Add(item.Dst);
+							extensions.Add(item.Dst);
 						}
 					}
 				}
-				int num;
 				// The key is whether the text parses as an integer, so false comes before true.
 				// Entries that are not numbers go first and numeric ones after, not in numeric
 				// order. OrderBy is stable, so first-seen order is kept inside each group.
-				list = list.OrderBy((string x) => int.TryParse(x, out num)).ToList();
-				string text = "";
-				foreach (string text2 in list)
+				extensions = extensions.OrderBy(x => int.TryParse(x, out _)).ToList();
+				string joined = "";
+				foreach (string extension in extensions)
 				{
-					text = text + ((text == "") ? text2 : ("," + text2));
+					joined = joined + ((joined == "") ? extension : ("," + extension));
 				}
-				result = text;
+				result = joined;
 			}
 			catch (Exception ex)
 			{
