@@ -15,8 +15,7 @@ namespace WpfApplication3.global
 		/// </summary>
 		public void createConnection(string dbname)
 		{
-			string str = "Provider=Microsoft.Jet.OLEDB.4.0;Mode=ReadWrite;Data Source=";
-			this.connection.ConnectionString = str + dbname;
+			this.connection.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Mode=ReadWrite;Data Source=" + dbname;
 		}
 
 		/// <summary>
@@ -54,9 +53,9 @@ namespace WpfApplication3.global
 			{
 				this.connection.Open();
 				this.command = new OleDbCommand(sql, this.connection);
-				int num = this.command.ExecuteNonQuery();
+				int rowsAffected = this.command.ExecuteNonQuery();
 				this.connection.Close();
-				result = (num > 0);
+				result = rowsAffected > 0;
 			}
 			catch
 			{
@@ -73,9 +72,9 @@ namespace WpfApplication3.global
 			{
 				this.connection.Open();
 				this.command = new OleDbCommand(sql, this.connection);
-				bool flag = this.command.ExecuteNonQuery() > 0;
+				bool inserted = this.command.ExecuteNonQuery() > 0;
 				this.connection.Close();
-				result = flag;
+				result = inserted;
 			}
 			catch
 			{
@@ -117,7 +116,7 @@ namespace WpfApplication3.global
 				this.command.Parameters.Add("Outbound_Cnum", OleDbType.Char, 50);
 				this.command.Parameters.Add("dstName", OleDbType.Char, 50);
 				this.command.Parameters.Add("Recordingfile", OleDbType.Char, 255);
-				int num = 0;
+				int inserted = 0;
 				this.connection.Open();
 				foreach (var responseTimeDetails in responseList)
 				{
@@ -142,12 +141,12 @@ namespace WpfApplication3.global
 					this.command.Parameters[13].Value = responseTimeDetails.Outbound_cnum;
 					this.command.Parameters[14].Value = responseTimeDetails.DstName;
 					this.command.Parameters[15].Value = responseTimeDetails.Recordingfile;
-					num += this.command.ExecuteNonQuery();
+					inserted += this.command.ExecuteNonQuery();
 				}
 				this.connection.Close();
 				// CdrDates is written only when every insert reported a row. It gets the date of
 				// the first record, formatted yyyy-MM-dd, and an empty list returns false.
-				if (num == responseList.Count && responseList.Count > 0)
+				if (inserted == responseList.Count && responseList.Count > 0)
 				{
 					this.connection.Open();
 					this.command = new OleDbCommand();
@@ -184,20 +183,7 @@ namespace WpfApplication3.global
 				string port = Global.curentPorts.MySql;
 				string uid = Global.curentUsers.MySql;
 				string password = Global.curentPaswords.MySql;
-				string connectionString = string.Concat(new string[]
-				{
-					"SERVER=",
-					server,
-					";DATABASE=",
-					DatabaseName,
-					";UID=",
-					uid,
-					";PASSWORD=",
-					password,
-					";PORT=",
-					port,
-					";default command timeout=180;Convert Zero Datetime=True;"
-				});
+				string connectionString = "SERVER=" + server + ";DATABASE=" + DatabaseName + ";UID=" + uid + ";PASSWORD=" + password + ";PORT=" + port + ";default command timeout=180;Convert Zero Datetime=True;";
 				MySqlConnection mySqlConnection = new MySqlConnection(connectionString);
 				mySqlConnection.CreateCommand();
 				// The adapter is given the connection string and manages its own connection. The
@@ -206,8 +192,7 @@ namespace WpfApplication3.global
 				DataSet dataSet = new DataSet();
 				mySqlDataAdapter.Fill(dataSet, tableName);
 				mySqlConnection.Close();
-				DataTable result = dataSet.Tables[tableName];
-				return result;
+				return dataSet.Tables[tableName];
 			}
 			catch (Exception ex)
 			{
@@ -231,35 +216,11 @@ namespace WpfApplication3.global
 			string connectionString;
 			if (DatabaseName == "")
 			{
-				connectionString = string.Concat(new string[]
-				{
-					"SERVER=",
-					server,
-					";UID=",
-					uid,
-					";PASSWORD=",
-					password,
-					";PORT=",
-					port,
-					";default command timeout=60;"
-				});
+				connectionString = "SERVER=" + server + ";UID=" + uid + ";PASSWORD=" + password + ";PORT=" + port + ";default command timeout=60;";
 			}
 			else
 			{
-				connectionString = string.Concat(new string[]
-				{
-					"SERVER=",
-					server,
-					";DATABASE=",
-					DatabaseName,
-					";UID=",
-					uid,
-					";PASSWORD=",
-					password,
-					";PORT=",
-					port,
-					";default command timeout=60;"
-				});
+				connectionString = "SERVER=" + server + ";DATABASE=" + DatabaseName + ";UID=" + uid + ";PASSWORD=" + password + ";PORT=" + port + ";default command timeout=60;";
 			}
 		
 			MySqlConnection mySqlConnection = new MySqlConnection(connectionString);
@@ -292,9 +253,9 @@ namespace WpfApplication3.global
 			{
 				this.connection.Open();
 				this.command = new OleDbCommand(sql, this.connection);
-				bool flag = this.command.ExecuteNonQuery() > 0;
+				bool deleted = this.command.ExecuteNonQuery() > 0;
 				this.connection.Close();
-				result = flag;
+				result = deleted;
 			}
 			catch
 			{
