@@ -22,14 +22,8 @@ namespace global
 			{
 				list.Add(new ControlExtensions());
 				list.Last().Que = new Que();
-				list.Last().Que.Name = Global.ques.Where(delegate(Que x)
-				{
-					return x.Number == dataRow["queId"].ToString();
-				}).FirstOrDefault().Name;
-				list.Last().Que.Number = Global.ques.Where(delegate(Que x)
-				{
-					return x.Number == dataRow["queId"].ToString();
-				}).FirstOrDefault().Number;
+				list.Last().Que.Name = Global.ques.Where(x => x.Number == dataRow["queId"].ToString()).FirstOrDefault().Name;
+				list.Last().Que.Number = Global.ques.Where(x => x.Number == dataRow["queId"].ToString()).FirstOrDefault().Number;
 				// These assign the backing fields directly, so no PropertyChanged event is raised
 				// while the list is being built.
 				list.Last().phon = dataRow["phon"].ToString();

@@ -65,14 +65,14 @@ namespace global
         public static List<FilterReport> ConvertFromTblToFilterReport(DataTable dt)
         {
             List<FilterReport> Return = new List<FilterReport>();
-            foreach (var i in dt.Rows)
+            foreach (DataRow row in dt.Rows)
             {
                 Return.Add(new FilterReport());
-                Return.Last().Name = ((DataRow)i)["Name"].ToString();
-                Return.Last().Id = int.Parse(((DataRow)i)["Id"].ToString());
-                Return.Last().Query = ((DataRow)i)["Query"].ToString();
+                Return.Last().Name = row["Name"].ToString();
+                Return.Last().Id = int.Parse(row["Id"].ToString());
+                Return.Last().Query = row["Query"].ToString();
                 // Sets the field directly. The setter would not notify anyway.
-                Return.Last().kindOfFilter = int.Parse(((DataRow)i)["kindOfFilter"].ToString());
+                Return.Last().kindOfFilter = int.Parse(row["kindOfFilter"].ToString());
             }
             return Return;
         }

@@ -62,18 +62,17 @@ namespace global
         public static List<ext_limit_history> ConvertFromTblToHistory(DataTable dt)
         {
             List<ext_limit_history> Return = new List<ext_limit_history>();
-            foreach (var i in dt.Rows)
+            foreach (DataRow row in dt.Rows)
             {
                 Return.Add(new ext_limit_history());
-                Return.Last().user = ((DataRow)i)["user"].ToString();
-                Return.Last().Id = int.Parse(((DataRow)i)["ID"].ToString());
-                Return.Last().sum = int.Parse(((DataRow)i)["sum"].ToString());
-                Return.Last().Student = ((DataRow)i)["student"].ToString();
-                DateTime time1=new DateTime(1993,9,13);
+                Return.Last().user = row["user"].ToString();
+                Return.Last().Id = int.Parse(row["ID"].ToString());
+                Return.Last().sum = int.Parse(row["sum"].ToString());
+                Return.Last().Student = row["student"].ToString();
                 // A missing or unparseable date does not throw. It falls back to the fixed date
                 // below, so such rows still appear and all sort together.
-                if(DateTime.TryParse(((DataRow)i)["date"].ToString(),out time1))
-                Return.Last().date = DateTime.Parse(((DataRow)i)["date"].ToString());
+                if(DateTime.TryParse(row["date"].ToString(),out _))
+                Return.Last().date = DateTime.Parse(row["date"].ToString());
                 else Return.Last().date = new DateTime(1993, 9, 13);
             }
             return Return;

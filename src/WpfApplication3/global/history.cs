@@ -46,14 +46,14 @@ namespace WpfApplication3.@global
                 histories.Last().Phone = dataRow["Phone"].ToString();
                 histories.Last().Id = int.Parse(dataRow["ID"].ToString());
                 histories.Last().TextMesege = dataRow["TextMesege"].ToString();
-                DateTime a = new DateTime(1993, 9, 13);
-                if (DateTime.TryParse(dataRow["DateOfSend"].ToString(), out DateTime parsed))
+                DateTime fallback = new DateTime(1993, 9, 13);
+                if (DateTime.TryParse(dataRow["DateOfSend"].ToString(), out _))
                 {
                     histories.Last().DateOfSend = DateTime.Parse(dataRow["DateOfSend"].ToString());
                 }
                 else
                 {
-                    histories.Last().DateOfSend = a;
+                    histories.Last().DateOfSend = fallback;
                 }
                 histories.Last().mesorQu = dataRow["mesorQu"].ToString();
             }
