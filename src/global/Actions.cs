@@ -18,7 +18,7 @@ namespace @global
         {
             try
             {
-                int val = int.Parse(value.ToString());
+                int val = value;
                 if (val < 0) {
                     val = 0;
                 }
@@ -80,7 +80,6 @@ namespace @global
 
 
                 smtp.Send(message);
-                message.Dispose();
             }
             catch (Exception es)
             {

@@ -59,11 +59,11 @@ namespace global
 
         public static void setConnection(string curenVersion)
         {
-            String folderPYath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\QuadetroDialFiles";
-            if (!Directory.Exists(folderPYath))
+            String folderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\QuadetroDialFiles";
+            if (!Directory.Exists(folderPath))
             {
                 copyFiles();
-                df = new DatabaseFunctions(folderPYath + "\\db.mdb");
+                df = new DatabaseFunctions(folderPath + "\\db.mdb");
                 setupDetails = SetupDitales.ConvertFromTblToCampnyDitales(df.GetSetupDitales()).FirstOrDefault();
                 setupDetails.Version = curenVersion;
                 curentPorts = ports.ConvertFromTblToPorts(df.GetCurentPorts());
@@ -73,12 +73,12 @@ namespace global
             }
             else
             {
-                if (!File.Exists(folderPYath + "\\db.mdb"))
+                if (!File.Exists(folderPath + "\\db.mdb"))
                 {
-                    File.Copy(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "db.mdb"), folderPYath + "\\db.mdb", true);
+                    File.Copy(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "db.mdb"), folderPath + "\\db.mdb", true);
                 }
 
-                df = new DatabaseFunctions(folderPYath + "\\db.mdb");
+                df = new DatabaseFunctions(folderPath + "\\db.mdb");
 
                 if (df.GetCurentVersion() != curenVersion)
                 {
@@ -128,18 +128,17 @@ namespace global
         }
         public static bool makeRootNotLocalHost()
         {
-            string host1 = setupDetails.Ip;
-            string port1 = curentPorts.Ssh;
-            string user1 = curentUsers.Ssh;
-            string password1 = curentPaswords.Ssh;
+            string host = setupDetails.Ip;
+            string port = curentPorts.Ssh;
+            string user = curentUsers.Ssh;
+            string password = curentPaswords.Ssh;
 
-            using (SshClient sshclient = new SshClient(host1, Int32.Parse(port1), user1, password1))
+            using (SshClient sshclient = new SshClient(host, Int32.Parse(port), user, password))
             {
                 try
                 {
                     sshclient.Connect();
-                    SshCommand aa =sshclient.RunCommand("mysql  '-p<MYSQL_ROOT_PASSWORD>'  -e \"GRANT ALL PRIVILEGES ON * . * TO  'root'@'%' WITH GRANT OPTION\"");
-                    String test = aa.Result;
+                    sshclient.RunCommand("mysql  '-p<MYSQL_ROOT_PASSWORD>'  -e \"GRANT ALL PRIVILEGES ON * . * TO  'root'@'%' WITH GRANT OPTION\"");
                     return true;
 
                 }
@@ -157,11 +156,11 @@ namespace global
         {
 
             string appPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            string folderPYath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\QuadetroDialFiles";
+            string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\QuadetroDialFiles";
             // Create folder if not exist
-            var di = Directory.CreateDirectory(folderPYath);
+            var di = Directory.CreateDirectory(folderPath);
             di.Attributes = FileAttributes.Hidden | FileAttributes.Directory;
-            File.Copy(Path.Combine(appPath, "db.mdb"), folderPYath + "\\db.mdb", true);
+            File.Copy(Path.Combine(appPath, "db.mdb"), folderPath + "\\db.mdb", true);
         }
 
         // on first time create all tables needs
