@@ -151,11 +151,4 @@ namespace @global
             }
         }
     }
-
-    internal class RegexMatchTimeoutException : Exception
-    {
-        public RegexMatchTimeoutException()
-        {
-        }
-    }
 }
