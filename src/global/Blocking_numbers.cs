@@ -42,14 +42,14 @@ namespace @global
         public static List<Blocking_numbers> ConvertFromTblToBlocking_numbers(DataTable dt)
         {
             
-                List<Blocking_numbers> bilings = new List<Blocking_numbers>();
+                List<Blocking_numbers> numbers = new List<Blocking_numbers>();
                 foreach (DataRow dr in dt.Rows)
                 {
-                    bilings.Add(new Blocking_numbers());
-                    bilings.Last().Number = dr["Number"].ToString();
-                    bilings.Last().id = int.Parse(dr["id"].ToString());
+                    numbers.Add(new Blocking_numbers());
+                    numbers.Last().Number = dr["Number"].ToString();
+                    numbers.Last().id = int.Parse(dr["id"].ToString());
                 }
-                return bilings;
+                return numbers;
             
         }
     }
