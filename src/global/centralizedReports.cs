@@ -19,7 +19,6 @@ namespace global
 		public static centralizedReportsss ConvertFromCalDitalesToResponse(List<ResponseTimeDetails> ResponseTimeDetails, int Range, TimeSpan fromhour, TimeSpan ToHour)
 		{
 			var reports = new centralizedReportsss();
-			List<ResponseTimeDetails> group = new List<ResponseTimeDetails>();
 			var remaining = new List<ResponseTimeDetails>();
 			foreach (var item in ResponseTimeDetails)
 			{
@@ -36,7 +35,7 @@ namespace global
 				// The group takes every remaining record that matches the first one's queue, day
 				// and hour bucket. The first record always matches itself, so each pass removes at
 				// least one record and the loop ends.
-				group = remaining.Where(x => x.Que.Number == remaining[0].Que.Number & x.Date.Date == remaining[0].Date.Date & x.Date.Hour / Range == remaining[0].Date.Hour / Range).ToList();
+				var group = remaining.Where(x => x.Que.Number == remaining[0].Que.Number & x.Date.Date == remaining[0].Date.Date & x.Date.Hour / Range == remaining[0].Date.Hour / Range).ToList();
 				remaining = remaining.Except(group).ToList();
 				reports.Add(new centralizedReports());
 				reports.Last().Exts = getAllExtshion(group);
